@@ -38,7 +38,7 @@ namespace WordAnalyze
                 range.Font.Color = Word.WdColor.wdColorBlack;
 
             tmpstruct.bold =! (range.Font.Bold == 0);
-            tmpstruct.color =(int)range.Font.Color;
+            tmpstruct.color =range.Font.Color;
             tmpstruct.size = range.Font.Size;
             tmpstruct.italic =!( range.Font.Italic == 0);
             tmpstruct.subscript = range.Font.Subscript != 0;

@@ -67,7 +67,7 @@ namespace WordAnalyze
                 string pathname = Path.GetFileNameWithoutExtension(convertfilename);
                 // Output names share the source directory and base name, e.g. C:\a\b.doc gives
                 // C:\a\b.html and C:\a\b.txt; an existing .txt is overwritten.
-                string fn = Path.GetDirectoryName(convertfilename) + "\\" + Path.GetFileNameWithoutExtension(convertfilename);
+                string fn = Path.Combine(Path.GetDirectoryName(convertfilename), Path.GetFileNameWithoutExtension(convertfilename));
                 string html = fn + ".html";
                 string path = fn + ".txt";
                 Word.Document doc=null;
@@ -410,7 +410,7 @@ namespace WordAnalyze
         /// </summary>
         protected string ConverTrChar(string txt)
         {
-            FileStream fs = new FileStream(apppath + "ConverLabel.txt", FileMode.Open);
+            FileStream fs = new FileStream(Path.Combine(apppath, "ConverLabel.txt"), FileMode.Open);
             StreamReader sr = new StreamReader(fs);
             string source;
             string[]items;
