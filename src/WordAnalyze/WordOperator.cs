@@ -314,8 +314,8 @@ namespace WordAnalyze
                 resultstr = tempstr;
                 tempstr = "";
                 // Third pass: a font span containing line breaks is split so each line carries its
-                // own opening and closing tag; at most 10 pieces are split and empty lines are
-                // dropped.
+                // own opening and closing tag, the lines still apart; at most 10 pieces are split
+                // and empty lines are dropped.
                 while (resultstr != string.Empty)
                 {
                     int p1 = resultstr.IndexOf("<font");
@@ -335,12 +335,7 @@ namespace WordAnalyze
                         else
                         {
                             string[] str = p5.Split(new string[] { "\r\n" },10,StringSplitOptions.RemoveEmptyEntries);
-                            foreach (string strln in str)
-                            {
-                                string strtmp=strln;
-                                strtmp = p4 + strtmp + "</font>";
-                                tempstr +=strtmp;
-                            }
+                            tempstr += string.Join("\r\n", Array.ConvertAll(str, strln => p4 + strln + "</font>"));
                         }
                     }
                     else
@@ -351,8 +346,9 @@ namespace WordAnalyze
                 }
                 resultstr = tempstr;
                 tempstr = "";
-                // Fourth pass: when a font span contains a <src>...</src> element, that element is
-                // moved outside the tag, and any text around it inside the span is dropped.
+                // Fourth pass: when a font span contains a <src>...</src> element, the span is
+                // closed before that element and opened again after it, so the text around it
+                // keeps its font.
                 while (resultstr != string.Empty)
                 {
                     int p1 = resultstr.IndexOf("<font");
@@ -369,8 +365,8 @@ namespace WordAnalyze
                             p1 = p4.IndexOf("<font");
                             p2 = p4.IndexOf(">", p1);
                             string tmp = p4.Substring(p1, p2 + 1 - p1);
-                            p4 = p4.Substring(pp1, pp2 + 6 - pp1);
-                            tempstr += "</font>" + p4 + tmp;
+                            resultstr = tmp + p4.Substring(pp2 + 6) + resultstr;
+                            tempstr += p4.Substring(0, pp1) + "</font>" + p4.Substring(pp1, pp2 + 6 - pp1);
                         }
                         else
                         {

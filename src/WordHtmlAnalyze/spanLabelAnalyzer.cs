@@ -27,10 +27,10 @@ namespace WordHtmlAnalyze
             string strindex;
             if (realindex > 0)
             {
-                // The 6 skips "color:". The value must end with a single quote, or IndexOf gives
-                // -1 and the next Substring throws.
+                // The 6 skips "color:". The value ends at the first ";" or single quote; with
+                // neither, IndexOfAny gives -1 and the next Substring throws.
                 strindex = para.Substring(realindex + 6, para.Length - realindex - 7);
-                realindex = strindex.IndexOf("'");
+                realindex = strindex.IndexOfAny(new char[] { ';', '\'' });
                 string realvalue;
                 realvalue = strindex.Substring(0, realindex);
                 realvalue = realvalue.Trim();

@@ -23,7 +23,7 @@ namespace WordAnalyzeCtrl.Tests
         /// <summary>
         /// Writes a document as Word saves one as a Web Page: GB2312 with CRLF line ends.
         /// </summary>
-        internal static string WriteDoc(string folder, string name, params string[] body)
+        static string WriteDoc(string folder, string name, params string[] body)
         {
             Directory.CreateDirectory(folder);
             string path = Path.Combine(folder, name);
@@ -33,7 +33,7 @@ namespace WordAnalyzeCtrl.Tests
             return path;
         }
 
-        internal static string Run(params string[] args)
+        static string Run(params string[] args)
         {
             TextWriter console = Console.Out;
             StringWriter output = new StringWriter();
@@ -47,6 +47,12 @@ namespace WordAnalyzeCtrl.Tests
                 Console.SetOut(console);
             }
             return output.ToString();
+        }
+
+        string ConvertDoc(params string[] body)
+        {
+            Assert.True(new WordOperator().ConvertToText(WriteDoc(folder, "a.doc", body)));
+            return File.ReadAllText(Path.Combine(folder, "a.txt"));
         }
 
         [Fact]
@@ -116,6 +122,25 @@ namespace WordAnalyzeCtrl.Tests
             File.WriteAllText(Path.Combine(folder, "nobody.doc"), "<html><p>a</p></html>");
             Assert.False(new WordOperator().ConvertToText(Path.Combine(folder, "nobody.doc")));
             Assert.False(File.Exists(Path.Combine(folder, "nobody.txt")));
+        }
+
+        [Fact]
+        public void FontTagsOpenOnlyWhereTheFontChanges()
+        {
+            Assert.Equal("a" + Bold + "bc</font>d", ConvertDoc(
+                "<p class=MsoNormal><span lang=EN-US>a</span><b><span lang=EN-US>b</span></b><b><span",
+                "lang=EN-US>c</span></b><span lang=EN-US>d</span></p>"));
+        }
+
+        [Fact]
+        public void FormattedLinesStayApartAndKeepTheTextBesideAnImage()
+        {
+            Assert.Equal(Bold + "A</font>\r\n" + Bold + "B</font>\r\n"
+                + Bold + "解方程</font><src>exam.files/image002.gif</src>" + Bold + "</font>，求", ConvertDoc(
+                "<p class=MsoNormal><b><span lang=EN-US>A</span></b></p>",
+                "<p class=MsoNormal><b><span lang=EN-US>B</span></b></p>",
+                "<p class=MsoNormal><b><span>解方程</span></b><span lang=EN-US><img width=80 height=24",
+                "src=\"exam.files/image002.gif\"></span><span>，求</span></p>"));
         }
     }
 }
