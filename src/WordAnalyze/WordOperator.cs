@@ -198,7 +198,7 @@ namespace WordAnalyze
                         spos = txt.IndexOf(">");
                         txt = txt.Substring(spos + 1, txt.Length - spos - 1);
                         next = txt.IndexOf("</p>");
-                        if (next <= 0)
+                        if (next < 0)
                             break;
                         tempstr = txt.Substring(0, next);
                         txt = txt.Substring(next + 4, txt.Length - next - 4);

@@ -27,7 +27,7 @@ namespace WordHtmlAnalyze
         /// 检查标签段是否正确的标签段
         /// </summary>
         /// <returns></returns>
-        public bool CheckHtmlPart()
+        public override bool CheckHtmlPart()
         {
             // Only checks the literal prefix and suffix; an opening tag with attributes, such as
             // "<b class=x>", does not start with "<b>" and fails.
@@ -39,7 +39,8 @@ namespace WordHtmlAnalyze
         public FaceStypeLabelAnalyze(NestLabelAnalyzer Owner, string html, LabelType ltype)
             : base(Owner, html, ltype)
         {
-            
+            // BuildSubLabelList cut htmltext to the inner text; CheckHtmlPart needs the tags.
+            htmltext = html;
         }
     }
 
@@ -65,7 +66,7 @@ namespace WordHtmlAnalyze
         {
             // The first "</i>" is used, so nested italics close at the inner tag. If it is
             // missing, IndexOf gives -1 and the length goes negative, so Substring throws.
-            int indexend = htmltext.IndexOf("</i>"), indexben = htmltext.IndexOf(">");
+            int indexend = htmltext.IndexOf("</i>", StringComparison.OrdinalIgnoreCase), indexben = htmltext.IndexOf(">");
             // The flag is set before the tags are stripped, so children built by the base call see
             // italic already on.
             SetFontProperty();
@@ -95,7 +96,7 @@ namespace WordHtmlAnalyze
         {
             // The first "</b>" is taken as this tag's end, so a nested bold fragment is cut short
             // at the inner close.
-            int indexend = htmltext.IndexOf("</b>"), indexben = htmltext.IndexOf(">");
+            int indexend = htmltext.IndexOf("</b>", StringComparison.OrdinalIgnoreCase), indexben = htmltext.IndexOf(">");
             SetFontProperty();
             // For "<b>x</b>", ">" is at 2 and "</b>" at 4, giving Substring(3, 1) = "x".
             htmltext = htmltext.Substring(indexben + 1, indexend - indexben - 1);
@@ -121,7 +122,7 @@ namespace WordHtmlAnalyze
         protected override void BuildSubLabelList()
         {
             // "</sup>" is six characters, but only its start index matters here.
-            int indexend = htmltext.IndexOf("</sup>"), indexben = htmltext.IndexOf(">");
+            int indexend = htmltext.IndexOf("</sup>", StringComparison.OrdinalIgnoreCase), indexben = htmltext.IndexOf(">");
             SetFontProperty();
             htmltext = htmltext.Substring(indexben + 1, indexend - indexben - 1);
             base.BuildSubLabelList();
@@ -147,7 +148,7 @@ namespace WordHtmlAnalyze
         {
             // Same trimming as superscript; a missing "</sub>" makes the length negative and
             // Substring throws.
-            int indexend = htmltext.IndexOf("</sub>"), indexben = htmltext.IndexOf(">");
+            int indexend = htmltext.IndexOf("</sub>", StringComparison.OrdinalIgnoreCase), indexben = htmltext.IndexOf(">");
             SetFontProperty();
             htmltext = htmltext.Substring(indexben + 1, indexend - indexben - 1);
             base.BuildSubLabelList();

@@ -129,7 +129,7 @@ namespace WordHtmlAnalyze
             return strresult;
         }
 
-        public bool CheckHtmlPart()
+        public virtual bool CheckHtmlPart()
         {
             return false;
         }
@@ -213,28 +213,28 @@ namespace WordHtmlAnalyze
                 {
                     // Pairs with the first closing tag after the opening one, so a nested tag of
                     // the same name ends the outer element early.
-                    i = mathtempstr.IndexOf("</i>", 0);
+                    i = mathtempstr.IndexOf("</i>", 0, StringComparison.OrdinalIgnoreCase);
                     subLabelStr = mathtempstr.Substring(0, i + "</i>".Length);
                     label = LabelAnalyzeFactory.CreateLabelAnaylyzer(this, "i", subLabelStr);
                     mathtempstr = mathtempstr.Substring(i + 4, mathtempstr.Length - i - "</i>".Length);
                 }
                 else if (mathtempstr.StartsWith("<b>", true, null))
                 {
-                    i = mathtempstr.IndexOf("</b>", 0);
+                    i = mathtempstr.IndexOf("</b>", 0, StringComparison.OrdinalIgnoreCase);
                     subLabelStr = mathtempstr.Substring(0, i + 4);
                     label = LabelAnalyzeFactory.CreateLabelAnaylyzer(this, "b", subLabelStr);
                     mathtempstr = mathtempstr.Substring(i + 4, mathtempstr.Length - i - 4);
                 }
                 else if (mathtempstr.StartsWith("<sup>", true, null))
                 {
-                    i = mathtempstr.IndexOf("</sup>", 0);
+                    i = mathtempstr.IndexOf("</sup>", 0, StringComparison.OrdinalIgnoreCase);
                     subLabelStr = mathtempstr.Substring(0, i + 6);
                     label = LabelAnalyzeFactory.CreateLabelAnaylyzer(this, "sup", subLabelStr);
                     mathtempstr = mathtempstr.Substring(i + 6, mathtempstr.Length - i - 6);
                 }
                 else if (mathtempstr.StartsWith("<sub>", true, null))
                 {
-                    i = mathtempstr.IndexOf("</sub>", 0);
+                    i = mathtempstr.IndexOf("</sub>", 0, StringComparison.OrdinalIgnoreCase);
                     subLabelStr = mathtempstr.Substring(0, i + 6);
                     label = LabelAnalyzeFactory.CreateLabelAnaylyzer(this, "sub", subLabelStr);
                     mathtempstr = mathtempstr.Substring(i + 6, mathtempstr.Length - i - 6);
@@ -248,8 +248,8 @@ namespace WordHtmlAnalyze
                 }
                 else if (mathtempstr.StartsWith("<u>", true, null))// U标签
                 {
-                    i = mathtempstr.IndexOf("<u>", 0);
-                    j = mathtempstr.IndexOf("</u>", 0);
+                    i = mathtempstr.IndexOf("<u>", 0, StringComparison.OrdinalIgnoreCase);
+                    j = mathtempstr.IndexOf("</u>", 0, StringComparison.OrdinalIgnoreCase);
 
                     subLabelStr = mathtempstr.Substring(i, j + 4);
                     label = LabelAnalyzeFactory.CreateLabelAnaylyzer(this, "u", subLabelStr);

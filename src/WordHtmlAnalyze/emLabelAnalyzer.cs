@@ -21,8 +21,8 @@ namespace WordHtmlAnalyze
         protected override void BuildSubLabelList()
         {
             int indexben = htmltext.IndexOf(">");
-            // The 7 assumes the fragment ends with a seven-character closing tag such as
-            // "</span>"; "</em>" is only five, so two more characters are dropped.
+            // The 7 drops the trailing "</span>": an emphasis fragment is always a span styled
+            // font-emphasize:dot (see NestLabelAnalyzer.BuildSubLabelList).
             htmltext = htmltext.Substring(indexben + 1, htmltext.Length - indexben - 1 - 7);
             base.BuildSubLabelList();
         }

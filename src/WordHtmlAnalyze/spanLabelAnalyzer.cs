@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Text.RegularExpressions;
 
 namespace WordHtmlAnalyze
 {
@@ -22,15 +24,16 @@ namespace WordHtmlAnalyze
             string para = htmltext.Substring(0, indexend);
 
             // Only the style text before the first closing span is searched, so an inner span's
-            // colour can be picked up instead of the outer one.
-            int realindex = para.IndexOf("color:", 0);
+            // colour can be picked up instead of the outer one. A property ending in "color",
+            // such as background-color, is skipped; with no match Index is 0 and nothing is read.
+            int realindex = Regex.Match(para, @"(?<![\w-])color:").Index;
             string strindex;
             if (realindex > 0)
             {
-                // The 6 skips "color:". The value ends at the first ";" or single quote; with
-                // neither, IndexOfAny gives -1 and the next Substring throws.
+                // The 6 skips "color:". The value ends at the first ";" or quote; with none,
+                // IndexOfAny gives -1 and the next Substring throws.
                 strindex = para.Substring(realindex + 6, para.Length - realindex - 7);
-                realindex = strindex.IndexOfAny(new char[] { ';', '\'' });
+                realindex = strindex.IndexOfAny(new char[] { ';', '\'', '"' });
                 string realvalue;
                 realvalue = strindex.Substring(0, realindex);
                 realvalue = realvalue.Trim();
@@ -68,9 +71,8 @@ namespace WordHtmlAnalyze
                 if (realindex >= 0)
                 {
                     strindex = strindex.Substring(0, realindex);
-                    // Convert.ToSingle uses the current culture, so a comma decimal culture reads
-                    // "10.5" differently, and non-numeric text throws.
-                    fonttag.size = Convert.ToSingle(strindex);
+                    // Word writes a decimal point whatever the culture; non-numeric text throws.
+                    fonttag.size = Convert.ToSingle(strindex, CultureInfo.InvariantCulture);
                 }
             }
 

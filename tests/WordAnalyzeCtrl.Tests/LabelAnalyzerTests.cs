@@ -1,3 +1,4 @@
+using System.Globalization;
 using WordHtmlAnalyze;
 using Xunit;
 
@@ -24,6 +25,18 @@ namespace WordAnalyzeCtrl.Tests
                 + Plain + "d</font>",
                 Paragraph("<span style='font-family:宋体;color:red;mso-font-kerning:0pt'>a</span>"
                     + "<span style='color:#1F497D'>b</span><span style='font-size:14.0pt'>c</span><span lang=EN-US>d</span>"));
+
+            // Word writes a decimal point, also where the culture writes a comma.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Contains(" s=" + 7.5 + " ", Paragraph("<span style='font-size:7.5pt'>e</span>"));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
@@ -32,6 +45,7 @@ namespace WordAnalyzeCtrl.Tests
             Assert.Equal("<font b=True c=#FF0000 s=14 i=True sub=True sup=False>x</font>"
                 + "<font b=False c=#000000 s=10.5 i=False sub=False sup=True>y</font>",
                 Paragraph("<b><i><sub><span style='font-size:14.0pt;color:red'>x</span></sub></i></b><sup><span lang=EN-US>y</span></sup>"));
+            Assert.Equal("<font b=True c=#000000 s=10.5 i=True sub=False sup=False>z</font>", Paragraph("<B><I>z</I></B>"));
         }
 
         [Fact]
