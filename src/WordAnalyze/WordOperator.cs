@@ -252,14 +252,14 @@ namespace WordAnalyze
                     // Tag attributes are read by position, expecting exactly "b= c= s= i= sub=
                     // sup=" separated by single spaces; another order or count breaks parsing or
                     // throws.
-                    string froperty = resultstr.Substring(6, fontpos - 6);
-                    string[] tt = froperty.Split(new char[] { ' ' });
-                    curfont.B = tt[0] == "b=True";
-                    curfont.color = tt[1].Substring(2, tt[1].Length - 2);
-                    curfont.size = Convert.ToSingle(tt[2].Substring(2, tt[2].Length - 2));
-                    curfont.I = tt[3] == "i=True";
-                    curfont.sub = tt[4] == "sub=True";
-                    curfont.sup = tt[5] == "sup=True";
+                    string property = resultstr.Substring(6, fontpos - 6);
+                    string[] attributes = property.Split(new char[] { ' ' });
+                    curfont.B = attributes[0] == "b=True";
+                    curfont.color = attributes[1].Substring(2, attributes[1].Length - 2);
+                    curfont.size = Convert.ToSingle(attributes[2].Substring(2, attributes[2].Length - 2));
+                    curfont.I = attributes[3] == "i=True";
+                    curfont.sub = attributes[4] == "sub=True";
+                    curfont.sup = attributes[5] == "sup=True";
                     resultstr = resultstr.Substring(fontpos + 1, resultstr.Length - fontpos - 1);
                     if (!tempfont.Equals(curfont))
                     {
@@ -324,18 +324,18 @@ namespace WordAnalyze
                     {
                         tempstr += resultstr.Substring(0, p1);
                         int p3 = resultstr.IndexOf(">", p1);
-                        string p4 = resultstr.Substring(p1, p3 - p1 + 1);
-                        string p5 = resultstr.Substring(p3 + 1, p2 - p3 - 1);
+                        string fonthead = resultstr.Substring(p1, p3 - p1 + 1);
+                        string fonttext = resultstr.Substring(p3 + 1, p2 - p3 - 1);
                         resultstr = resultstr.Substring(p2 + 7, resultstr.Length - p2 - 7);
-                        p3 = p5.IndexOf("\r\n");
+                        p3 = fonttext.IndexOf("\r\n");
                         if (p3 < 0)
                         {
-                            tempstr += p4 + p5 + "</font>";
+                            tempstr += fonthead + fonttext + "</font>";
                         }
                         else
                         {
-                            string[] str = p5.Split(new string[] { "\r\n" },10,StringSplitOptions.RemoveEmptyEntries);
-                            tempstr += string.Join("\r\n", Array.ConvertAll(str, strln => p4 + strln + "</font>"));
+                            string[] str = fonttext.Split(new string[] { "\r\n" },10,StringSplitOptions.RemoveEmptyEntries);
+                            tempstr += string.Join("\r\n", Array.ConvertAll(str, strln => fonthead + strln + "</font>"));
                         }
                     }
                     else
@@ -356,21 +356,21 @@ namespace WordAnalyze
                     if (p1 >= 0 && p2 > p1)
                     {
                         tempstr += resultstr.Substring(0, p1);
-                        string p4 = resultstr.Substring(p1, p2 + 7 - p1);
+                        string fontspan = resultstr.Substring(p1, p2 + 7 - p1);
                         resultstr = resultstr.Substring(p2 + 7, resultstr.Length - p2 - 7);
-                        int pp1 = p4.IndexOf("<src>");
-                        int pp2 = p4.IndexOf("</src>");
+                        int pp1 = fontspan.IndexOf("<src>");
+                        int pp2 = fontspan.IndexOf("</src>");
                         if (pp1 >= 0)
                         {
-                            p1 = p4.IndexOf("<font");
-                            p2 = p4.IndexOf(">", p1);
-                            string tmp = p4.Substring(p1, p2 + 1 - p1);
-                            resultstr = tmp + p4.Substring(pp2 + 6) + resultstr;
-                            tempstr += p4.Substring(0, pp1) + "</font>" + p4.Substring(pp1, pp2 + 6 - pp1);
+                            p1 = fontspan.IndexOf("<font");
+                            p2 = fontspan.IndexOf(">", p1);
+                            string fonthead = fontspan.Substring(p1, p2 + 1 - p1);
+                            resultstr = fonthead + fontspan.Substring(pp2 + 6) + resultstr;
+                            tempstr += fontspan.Substring(0, pp1) + "</font>" + fontspan.Substring(pp1, pp2 + 6 - pp1);
                         }
                         else
                         {
-                            tempstr += p4;
+                            tempstr += fontspan;
                         }
                     }
                     else

@@ -11,7 +11,7 @@ namespace WordHtmlAnalyze
         /// Opening and closing tag text, filled in by each subclass constructor through
         /// SetLabelString before CheckHtmlPart can be used.
         /// </summary>
-        private string BenLabel, EndLabel;
+        private string BegLabel, EndLabel;
         /// <summary>
         /// 设置标签
         /// </summary>
@@ -19,7 +19,7 @@ namespace WordHtmlAnalyze
         /// <param name="sEnd">例如传入"</b>"</param>
         protected void SetLabelString(string sStart, string sEnd)
         {
-            BenLabel = sStart;
+            BegLabel = sStart;
             EndLabel = sEnd;
         }
 
@@ -31,7 +31,7 @@ namespace WordHtmlAnalyze
         {
             // Only checks the literal prefix and suffix; an opening tag with attributes, such as
             // "<b class=x>", does not start with "<b>" and fails.
-            if (htmltext.StartsWith(BenLabel) && htmltext.EndsWith(EndLabel))
+            if (htmltext.StartsWith(BegLabel) && htmltext.EndsWith(EndLabel))
                 return true;
             return false;
         }
@@ -66,13 +66,13 @@ namespace WordHtmlAnalyze
         {
             // The first "</i>" is used, so nested italics close at the inner tag. If it is
             // missing, IndexOf gives -1 and the length goes negative, so Substring throws.
-            int indexend = htmltext.IndexOf("</i>", StringComparison.OrdinalIgnoreCase), indexben = htmltext.IndexOf(">");
+            int indexend = htmltext.IndexOf("</i>", StringComparison.OrdinalIgnoreCase), indexbeg = htmltext.IndexOf(">");
             // The flag is set before the tags are stripped, so children built by the base call see
             // italic already on.
             SetFontProperty();
             // Keeps only the inner text; for "<i>ab</i>", ">" is at 2 and "</i>" at 5, giving
             // Substring(3, 2) = "ab".
-            htmltext = htmltext.Substring(indexben + 1, indexend - indexben - 1);
+            htmltext = htmltext.Substring(indexbeg + 1, indexend - indexbeg - 1);
             base.BuildSubLabelList();
         }
     }
@@ -96,10 +96,10 @@ namespace WordHtmlAnalyze
         {
             // The first "</b>" is taken as this tag's end, so a nested bold fragment is cut short
             // at the inner close.
-            int indexend = htmltext.IndexOf("</b>", StringComparison.OrdinalIgnoreCase), indexben = htmltext.IndexOf(">");
+            int indexend = htmltext.IndexOf("</b>", StringComparison.OrdinalIgnoreCase), indexbeg = htmltext.IndexOf(">");
             SetFontProperty();
             // For "<b>x</b>", ">" is at 2 and "</b>" at 4, giving Substring(3, 1) = "x".
-            htmltext = htmltext.Substring(indexben + 1, indexend - indexben - 1);
+            htmltext = htmltext.Substring(indexbeg + 1, indexend - indexbeg - 1);
             base.BuildSubLabelList();
         }
     }
@@ -122,9 +122,9 @@ namespace WordHtmlAnalyze
         protected override void BuildSubLabelList()
         {
             // "</sup>" is six characters, but only its start index matters here.
-            int indexend = htmltext.IndexOf("</sup>", StringComparison.OrdinalIgnoreCase), indexben = htmltext.IndexOf(">");
+            int indexend = htmltext.IndexOf("</sup>", StringComparison.OrdinalIgnoreCase), indexbeg = htmltext.IndexOf(">");
             SetFontProperty();
-            htmltext = htmltext.Substring(indexben + 1, indexend - indexben - 1);
+            htmltext = htmltext.Substring(indexbeg + 1, indexend - indexbeg - 1);
             base.BuildSubLabelList();
         }
     }
@@ -148,9 +148,9 @@ namespace WordHtmlAnalyze
         {
             // Same trimming as superscript; a missing "</sub>" makes the length negative and
             // Substring throws.
-            int indexend = htmltext.IndexOf("</sub>", StringComparison.OrdinalIgnoreCase), indexben = htmltext.IndexOf(">");
+            int indexend = htmltext.IndexOf("</sub>", StringComparison.OrdinalIgnoreCase), indexbeg = htmltext.IndexOf(">");
             SetFontProperty();
-            htmltext = htmltext.Substring(indexben + 1, indexend - indexben - 1);
+            htmltext = htmltext.Substring(indexbeg + 1, indexend - indexbeg - 1);
             base.BuildSubLabelList();
         }
     }

@@ -49,9 +49,7 @@ namespace WordHtmlAnalyze
                 case "tdbeg":
                     LabelAnaylyzer = new TDBegLabelAnalyzer();
                     break;
-                // The key is "tdeng", not "tdend"; callers must pass this exact spelling to get a
-                // cell end.
-                case "tdeng":
+                case "tdend":
                     LabelAnaylyzer = new TDEndLabelAnalyzer();
                     break;
                 case "u":

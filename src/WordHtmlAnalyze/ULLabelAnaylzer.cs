@@ -19,9 +19,9 @@ namespace WordHtmlAnalyze
 
         protected override void BuildSubLabelList()
         {
-            int indexben = htmltext.IndexOf(">");
+            int indexbeg = htmltext.IndexOf(">");
             // The 4 drops the trailing "</u>"; the fragment must end with that tag.
-            htmltext = htmltext.Substring(indexben + 1, htmltext.Length - indexben - 1 - 4);
+            htmltext = htmltext.Substring(indexbeg + 1, htmltext.Length - indexbeg - 1 - 4);
             base.BuildSubLabelList();
         }
 

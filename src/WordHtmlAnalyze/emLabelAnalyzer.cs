@@ -20,10 +20,10 @@ namespace WordHtmlAnalyze
 
         protected override void BuildSubLabelList()
         {
-            int indexben = htmltext.IndexOf(">");
+            int indexbeg = htmltext.IndexOf(">");
             // The 7 drops the trailing "</span>": an emphasis fragment is always a span styled
             // font-emphasize:dot (see NestLabelAnalyzer.BuildSubLabelList).
-            htmltext = htmltext.Substring(indexben + 1, htmltext.Length - indexben - 1 - 7);
+            htmltext = htmltext.Substring(indexbeg + 1, htmltext.Length - indexbeg - 1 - 7);
             base.BuildSubLabelList();
         }
 

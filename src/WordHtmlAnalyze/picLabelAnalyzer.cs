@@ -18,11 +18,11 @@ namespace WordHtmlAnalyze
             int indexPos = htmlstr.IndexOf("src=\"", 0);
             // The length subtracts 6, dropping the last character of the fragment; the value is
             // then cut at its closing quote.
-            string strirc = htmlstr.Substring(indexPos + 5, htmlstr.Length - indexPos - 6);
-            indexPos = strirc.IndexOf("\"", 0);
-            strirc = strirc.Substring(0, indexPos);
+            string strsrc = htmlstr.Substring(indexPos + 5, htmlstr.Length - indexPos - 6);
+            indexPos = strsrc.IndexOf("\"", 0);
+            strsrc = strsrc.Substring(0, indexPos);
 
-            strhtml = strhtml + strirc + "</src>";
+            strhtml = strhtml + strsrc + "</src>";
             return strhtml;
         }
 

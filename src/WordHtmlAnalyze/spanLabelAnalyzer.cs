@@ -90,10 +90,10 @@ namespace WordHtmlAnalyze
         protected override void BuildSubLabelList()
         {
             SetFontProperty();
-            int indexben = htmltext.IndexOf(">");
+            int indexbeg = htmltext.IndexOf(">");
             // The 7 drops the trailing "</span>", which is exactly seven characters; the fragment
             // must end with that tag.
-            htmltext = htmltext.Substring(indexben + 1, htmltext.Length - indexben - 1 - 7);
+            htmltext = htmltext.Substring(indexbeg + 1, htmltext.Length - indexbeg - 1 - 7);
             base.BuildSubLabelList();
         }
     }
