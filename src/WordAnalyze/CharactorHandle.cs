@@ -32,9 +32,9 @@ namespace WordAnalyze
         {
         
             
-            // This value is treated as automatic colour and written back to the document as black,
-            // so automatic and explicit black compare equal.
-            if ((int)range.Font.Color == -16777216)
+            // Automatic colour is written back to the document as black, so automatic and explicit
+            // black compare equal.
+            if (range.Font.Color == Word.WdColor.wdColorAutomatic)
                 range.Font.Color = Word.WdColor.wdColorBlack;
 
             tmpstruct.bold =! (range.Font.Bold == 0);
@@ -84,7 +84,7 @@ namespace WordAnalyze
             // Formatting is sampled from the first character only and applied to the whole range;
             // colour and size are forced to defaults so only bold, italic and sub/sup yield tags.
             Word.Range range = wrange.Characters[1];
-            if ((int)range.Font.Color == -16777216)
+            if (range.Font.Color == Word.WdColor.wdColorAutomatic)
                 range.Font.Color = Word.WdColor.wdColorBlack;
 
             tmpstruct.bold = !(range.Font.Bold == 0);

@@ -33,8 +33,7 @@ namespace WordAnalyze
             {
                 // Ticks divided by ticks per second gives seconds, e.g. 5,000,000 ticks at
                 // 10,000,000 per second is 0.5.
-                float f = (float)(stop - start) / (float)frequency;
-                return f;
+                return (float)(stop - start) / frequency;
             }
         }
     }

@@ -64,14 +64,12 @@ namespace WordAnalyze
                 object fileobj = filename;
                 object readOnly = true;
                 convertfilename = filename;
-                string pathname = Path.GetFileNameWithoutExtension(convertfilename);
                 // Output names share the source directory and base name, e.g. C:\a\b.doc gives
                 // C:\a\b.html and C:\a\b.txt; an existing .txt is overwritten.
                 string fn = Path.Combine(Path.GetDirectoryName(convertfilename), Path.GetFileNameWithoutExtension(convertfilename));
                 string html = fn + ".html";
                 string path = fn + ".txt";
-                Word.Document doc=null;
-                doc = WordApp.Documents.Open(ref fileobj, ref Nothing, ref readOnly,
+                Word.Document doc = WordApp.Documents.Open(ref fileobj, ref Nothing, ref readOnly,
                     ref Nothing, ref Nothing, ref Nothing, ref Nothing,
                     ref Nothing, ref Nothing, ref Nothing, ref Nothing,
                     ref Nothing, ref Nothing, ref Nothing, ref Nothing,
@@ -94,9 +92,8 @@ namespace WordAnalyze
                 // Document was opened read-only, so it is closed without saving; the exported HTML
                 // is already on disk.
                 object saveChanges = false;
-                object Original = Type.Missing;
                 doc.Close(ref saveChanges, ref Nothing, ref Nothing);
-                WordApp.Quit(ref saveChanges, ref Original, ref Original);
+                WordApp.Quit(ref saveChanges, ref Nothing, ref Nothing);
                 if (WordApp != null)
                 {
                     // Kills every process named winword on the machine, including Word windows
@@ -232,7 +229,7 @@ namespace WordAnalyze
                 deffont.I = false;
                 deffont.sub = false;
                 deffont.sup = false;
-                deffont.size = (float)10.5;
+                deffont.size = 10.5;
                 deffont.color = "#000000";
                 wfontclone(deffont, ref tempfont);
                 wfont curfont = new wfont();
@@ -380,8 +377,7 @@ namespace WordAnalyze
                     }
                 }
                 tempstr=ConverTrChar(tempstr);
-                string filepath = path;
-                FileStream fs = new FileStream(filepath, FileMode.Create, FileAccess.Write);
+                FileStream fs = new FileStream(path, FileMode.Create, FileAccess.Write);
                 // Output uses the system default ANSI code page, not the GB2312 used for reading.
                 StreamWriter sw = new StreamWriter(fs,Encoding.Default);
                 sw.Write(tempstr);

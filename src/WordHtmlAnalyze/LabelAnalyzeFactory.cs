@@ -8,7 +8,7 @@ namespace WordHtmlAnalyze
         /// </summary>
         public static ILabelAnalyzer CreateLabelAnaylyzer(NestLabelAnalyzer Owner, string sLabel, string html)
         {
-            ILabelAnalyzer LabelAnaylyzer = null; ;
+            ILabelAnalyzer LabelAnaylyzer = null;
             switch (sLabel)
             {
                 case "sub":

@@ -34,8 +34,7 @@ namespace WordHtmlAnalyze
                 // IndexOfAny gives -1 and the next Substring throws.
                 strindex = para.Substring(realindex + 6, para.Length - realindex - 7);
                 realindex = strindex.IndexOfAny(new char[] { ';', '\'', '"' });
-                string realvalue;
-                realvalue = strindex.Substring(0, realindex);
+                string realvalue = strindex.Substring(0, realindex);
                 realvalue = realvalue.Trim();
                 // Named HTML colours are mapped to hex; any other value, such as "#1F497D", is
                 // stored as written.
