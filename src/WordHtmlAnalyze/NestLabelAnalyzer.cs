@@ -122,7 +122,6 @@ namespace WordHtmlAnalyze
                 }
                 else
                 {
-                    fonttag = GetFontProperty();
                     strresult += Labels[i].ConvertToText();
                 }
             }
